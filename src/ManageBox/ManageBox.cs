@@ -517,9 +517,9 @@ namespace ManageBox
         {
             if (firstRender)
             {
-                // Not awaited, so the code below runs while the data is still loading, and
-                // IsLoading2 is cleared before GetData finishes.
-                GetData();
+                // Awaited, so IsLoading2 is cleared and the page re-rendered below only once the
+                // data is in, whichever of the two GetData calls ends last.
+                await GetData();
                 IsLoading2 = false;
                 // The modal width follows the screen width reported by the page script, rounded to
                 // whole pixels.

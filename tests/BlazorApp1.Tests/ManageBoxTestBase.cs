@@ -1,0 +1,73 @@
+using AngleSharp.Dom;
+using Bunit;
+using InterfaceService.Services;
+using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Web;
+using Microsoft.EntityFrameworkCore;
+using Microsoft.Extensions.DependencyInjection;
+using Radzen;
+using YGOVN2.Shared;
+
+namespace BlazorApp1.Tests
+{
+    /// <summary>
+    /// Renders ManageBox over the services as the app registers them, each test on a store of its own
+    /// (the seeded games, box types and cards), signed in as an Administrator.
+    /// </summary>
+    public abstract class ManageBoxTestBase : BunitContext
+    {
+        protected const int RushDuelGame = 3;
+
+        protected ManageBoxTestBase()
+        {
+            string folder = Directory.CreateTempSubdirectory("box-setting-").FullName;
+            Services.AddRadzenComponents();
+            Services.AddBoxSettingServices($"Data Source={Path.Combine(folder, "box.db")}", Path.Combine(folder, "images"));
+            JSInterop.Mode = JSRuntimeMode.Loose;
+            DefaultWaitTimeout = TimeSpan.FromSeconds(10);
+            AddAuthorization().SetAuthorized("admin").SetRoles("Administrator");
+            using var db = Services.GetRequiredService<IDbContextFactory<BoxContext>>().CreateDbContext();
+            db.Database.EnsureCreated();
+        }
+
+        protected BoxContext Store() => Services.GetRequiredService<IDbContextFactory<BoxContext>>().CreateDbContext();
+
+        protected async Task<Box> StoreBox(string name, string cardStringOnly)
+        {
+            var box = new Box { Name = name, Description = name + " text", GameplayTypeId = 1, BoxTypeId = 2, CardStringOnly = cardStringOnly, ImageData = [1, 2, 3], ContentType = "image/png" };
+            await Services.GetRequiredService<IBoxService>().AddBox(new ManageBoxModel { Box = box });
+            using var db = Store();
+            return await db.Boxes.OrderBy(b => b.Id).LastAsync();
+        }
+
+        protected IRenderedComponent<ManageBox.ManageBox> RenderPage()
+        {
+            var cut = Render<ManageBox.ManageBox>();
+            // The page's data is in once the box types are loaded and the loading overlay is gone.
+            cut.WaitForAssertion(() => Assert.True(cut.Instance.BoxTypeList.Count > 0 && cut.FindAll(".loading-page").Count == 0));
+            return cut;
+        }
+
+        protected static Task Click(IRenderedComponent<ManageBox.ManageBox> cut, string selector, string text)
+        {
+            return cut.FindAll(selector).Last(e => e.TextContent.Trim() == text).ClickAsync(new MouseEventArgs());
+        }
+
+        /// <summary>Picks a card in the open card dialog as the auto-complete does, types its quantity and submits.</summary>
+        protected static async Task AddCard(IRenderedComponent<ManageBox.ManageBox> cut, string name, int? quantity)
+        {
+            await cut.FindAll("input[role=combobox]").Last().ChangeAsync(new ChangeEventArgs { Value = name });
+            if (quantity != null)
+            {
+                await cut.FindAll("input[type=number]").Last().ChangeAsync(new ChangeEventArgs { Value = quantity.ToString() });
+            }
+            await cut.FindAll("form").Last().SubmitAsync();
+        }
+
+        protected IEnumerable<string> Invoked(string identifier) =>
+            JSInterop.Invocations.Where(i => i.Identifier == identifier).Select(i => i.Identifier);
+
+        protected static IEnumerable<string> Tiles(IRenderedComponent<ManageBox.ManageBox> cut) =>
+            cut.FindAll(".col-10 .col-1").Select(t => t.QuerySelector("img").GetAttribute("alt") + " " + t.QuerySelector("p").TextContent.Trim());
+    }
+}
