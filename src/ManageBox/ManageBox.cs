@@ -396,9 +396,12 @@ namespace ManageBox
                     await _boxService.AddBox(manageBox);
                     itemList = await _boxService.GetAllBoxIncludeGameplayAndBoxType();
                     itemList = itemList.OrderByDescending(c => c.Id).ToList();
-                    // grid is set only while itemList has items, because the grid is rendered only
-                    // then.
-                    await grid.Reload();
+                    // grid is set only once the grid is rendered, i.e. once itemList had items, so
+                    // the first box added to an empty list has no grid to reload yet.
+                    if (grid != null)
+                    {
+                        await grid.Reload();
+                    }
                     newItem = new Box();
                     await _dialog.Close();
                     await JSRuntime.InvokeVoidAsync("AddingSuccess");

@@ -18,11 +18,14 @@ namespace BlazorApp1.Tests
     {
         protected const int RushDuelGame = 3;
 
+        protected readonly string ImageFolder;
+
         protected ManageBoxTestBase()
         {
             string folder = Directory.CreateTempSubdirectory("box-setting-").FullName;
+            ImageFolder = Path.Combine(folder, "images");
             Services.AddRadzenComponents();
-            Services.AddBoxSettingServices($"Data Source={Path.Combine(folder, "box.db")}", Path.Combine(folder, "images"));
+            Services.AddBoxSettingServices($"Data Source={Path.Combine(folder, "box.db")}", ImageFolder);
             JSInterop.Mode = JSRuntimeMode.Loose;
             DefaultWaitTimeout = TimeSpan.FromSeconds(10);
             AddAuthorization().SetAuthorized("admin").SetRoles("Administrator");
@@ -51,6 +54,12 @@ namespace BlazorApp1.Tests
         protected static Task Click(IRenderedComponent<ManageBox.ManageBox> cut, string selector, string text)
         {
             return cut.FindAll(selector).Last(e => e.TextContent.Trim() == text).ClickAsync(new MouseEventArgs());
+        }
+
+        /// <summary>Picks an item of the open dialog's Game or Box Type drop-down.</summary>
+        protected static Task Pick(IRenderedComponent<ManageBox.ManageBox> cut, string label)
+        {
+            return cut.FindAll($"li.rz-dropdown-item[aria-label=\"{label}\"]").Last().ClickAsync(new MouseEventArgs());
         }
 
         /// <summary>Picks a card in the open card dialog as the auto-complete does, types its quantity and submits.</summary>
