@@ -131,9 +131,7 @@ namespace ManageBox
         public async Task AddNewCardToCurrentBoxDialog()
         {
             currentCard = new Card();
-            // This resets NewListCardQuantity, not CurrentListCardQuantity, so the quantity bound
-            // in the current-box dialog keeps its last value.
-            NewListCardQuantity = 0;
+            CurrentListCardQuantity = 0;
             search = new Search();
             await _dialogAddCardToCurrentBox.Open();
         }

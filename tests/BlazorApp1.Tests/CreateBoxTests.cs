@@ -31,7 +31,7 @@ namespace BlazorApp1.Tests
             await cut.FindAll(".col-10 .col-1 button")[1].ClickAsync(new());
             Assert.Equal(["Pot of Greed X 3", "Dark Magician X 2"], Tiles(cut));
 
-            await cut.Find("form").SubmitAsync();
+            await cut.Find(".modal-window form").SubmitAsync();
 
             using var db = Store();
             var box = await db.Boxes.SingleAsync();
@@ -80,7 +80,7 @@ namespace BlazorApp1.Tests
             Assert.Single(Invoked("AddCardEmpty"));
             Assert.Empty(cut.Instance.NewListCard);
 
-            await cut.Find("form").SubmitAsync();
+            await cut.Find(".modal-window form").SubmitAsync();
             Assert.Single(Invoked("BoxIsMissing"));
             using var db = Store();
             Assert.Empty(db.Boxes);

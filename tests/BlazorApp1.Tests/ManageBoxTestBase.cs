@@ -51,9 +51,10 @@ namespace BlazorApp1.Tests
             return cut;
         }
 
+        /// <summary>Finds and clicks in one go, so that a render between the two can't intervene.</summary>
         protected static Task Click(IRenderedComponent<ManageBox.ManageBox> cut, string selector, string text)
         {
-            return cut.FindAll(selector).Last(e => e.TextContent.Trim() == text).ClickAsync(new MouseEventArgs());
+            return cut.InvokeAsync(() => cut.FindAll(selector).Last(e => e.TextContent.Trim() == text).ClickAsync(new MouseEventArgs()));
         }
 
         /// <summary>Picks an item of the open dialog's Game or Box Type drop-down.</summary>
@@ -70,7 +71,7 @@ namespace BlazorApp1.Tests
             {
                 await cut.FindAll("input[type=number]").Last().ChangeAsync(new ChangeEventArgs { Value = quantity.ToString() });
             }
-            await cut.FindAll("form").Last().SubmitAsync();
+            await cut.FindAll(".modal-window form").Last().SubmitAsync();
         }
 
         protected IEnumerable<string> Invoked(string identifier) =>
