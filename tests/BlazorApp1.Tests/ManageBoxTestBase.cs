@@ -1,5 +1,6 @@
 using AngleSharp.Dom;
 using Bunit;
+using Bunit.TestDoubles;
 using InterfaceService.Services;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Web;
@@ -12,13 +13,14 @@ namespace BlazorApp1.Tests
 {
     /// <summary>
     /// Renders ManageBox over the services as the app registers them, each test on a store of its own
-    /// (the seeded games, box types and cards), signed in as an Administrator.
+    /// (the seeded games, box types and cards), signed in with no role.
     /// </summary>
     public abstract class ManageBoxTestBase : BunitContext
     {
         protected const int RushDuelGame = 3;
 
         protected readonly string ImageFolder;
+        protected readonly BunitAuthorizationContext Authorization;
 
         protected ManageBoxTestBase()
         {
@@ -28,7 +30,7 @@ namespace BlazorApp1.Tests
             Services.AddBoxSettingServices($"Data Source={Path.Combine(folder, "box.db")}", ImageFolder);
             JSInterop.Mode = JSRuntimeMode.Loose;
             DefaultWaitTimeout = TimeSpan.FromSeconds(10);
-            AddAuthorization().SetAuthorized("admin").SetRoles("Administrator");
+            Authorization = AddAuthorization().SetAuthorized("admin");
             using var db = Services.GetRequiredService<IDbContextFactory<BoxContext>>().CreateDbContext();
             db.Database.EnsureCreated();
         }
