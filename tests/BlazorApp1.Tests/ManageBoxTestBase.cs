@@ -17,8 +17,6 @@ namespace BlazorApp1.Tests
     /// </summary>
     public abstract class ManageBoxTestBase : BunitContext
     {
-        protected const int RushDuelGame = 3;
-
         protected readonly string ImageFolder;
         protected readonly BunitAuthorizationContext Authorization;
 
@@ -76,8 +74,7 @@ namespace BlazorApp1.Tests
             await cut.FindAll(".modal-window form").Last().SubmitAsync();
         }
 
-        protected IEnumerable<string> Invoked(string identifier) =>
-            JSInterop.Invocations.Where(i => i.Identifier == identifier).Select(i => i.Identifier);
+        protected IEnumerable<JSRuntimeInvocation> Invoked(string identifier) => JSInterop.Invocations[identifier];
 
         protected static IEnumerable<string> Tiles(IRenderedComponent<ManageBox.ManageBox> cut) =>
             cut.FindAll(".col-10 .col-1").Select(t => t.QuerySelector("img").GetAttribute("alt") + " " + t.QuerySelector("p").TextContent.Trim());
