@@ -16,10 +16,10 @@ namespace BlazorApp1.Tests
             Assert.Contains("There is no item.", cut.Markup);
 
             await Click(cut, "button", "Create new Item");
-            cut.FindComponent<InputFile>().UploadFiles(InputFileContent.CreateFromBinary([7, 7, 7], "box.png", null, "image/png"));
+            await cut.InvokeAsync(() => cut.FindComponent<InputFile>().UploadFiles(InputFileContent.CreateFromBinary([7, 7, 7], "box.png", null, "image/png")));
             cut.WaitForAssertion(() => Assert.Equal("data:image/png;base64,BwcH", cut.Find(".col-2 img").GetAttribute("src").Trim()));
-            await cut.FindAll(".col-2 input.form-control")[0].ChangeAsync(new() { Value = "Duelist Pack" });
-            await cut.FindAll(".col-2 input.form-control")[1].ChangeAsync(new() { Value = "Two classics" });
+            await cut.InvokeAsync(() => cut.FindAll(".col-2 input.form-control")[0].ChangeAsync(new() { Value = "Duelist Pack" }));
+            await cut.InvokeAsync(() => cut.FindAll(".col-2 input.form-control")[1].ChangeAsync(new() { Value = "Two classics" }));
             await Pick(cut, "Yu-Gi-Oh! OCG");
             await Pick(cut, "Starter Deck");
             foreach (var (name, quantity) in new[] { ("Pot of Greed", 3), ("mirror  force ", 1), ("Dark Magician", 2) })
@@ -28,10 +28,10 @@ namespace BlazorApp1.Tests
                 await AddCard(cut, name, quantity);
             }
             Assert.Equal(["Pot of Greed X 3", "Mirror Force X 1", "Dark Magician X 2"], Tiles(cut));
-            await cut.FindAll(".col-10 .col-1 button")[1].ClickAsync(new());
+            await cut.InvokeAsync(() => cut.FindAll(".col-10 .col-1 button")[1].ClickAsync(new()));
             Assert.Equal(["Pot of Greed X 3", "Dark Magician X 2"], Tiles(cut));
 
-            await cut.Find(".modal-window form").SubmitAsync();
+            await cut.InvokeAsync(() => cut.Find(".modal-window form").SubmitAsync());
 
             using var db = Store();
             var box = await db.Boxes.SingleAsync();
@@ -73,14 +73,14 @@ namespace BlazorApp1.Tests
         {
             var cut = RenderPage();
             await Click(cut, "button", "Create new Item");
-            await cut.FindAll(".col-2 input.form-control")[0].ChangeAsync(new() { Value = "Empty" });
+            await cut.InvokeAsync(() => cut.FindAll(".col-2 input.form-control")[0].ChangeAsync(new() { Value = "Empty" }));
             await Click(cut, "button", "Add New Card");
 
             await AddCard(cut, " ", null);
             Assert.Single(Invoked("AddCardEmpty"));
             Assert.Empty(cut.Instance.NewListCard);
 
-            await cut.Find(".modal-window form").SubmitAsync();
+            await cut.InvokeAsync(() => cut.Find(".modal-window form").SubmitAsync());
             Assert.Single(Invoked("BoxIsMissing"));
             using var db = Store();
             Assert.Empty(db.Boxes);

@@ -16,7 +16,7 @@ namespace BlazorApp1.Tests
             await Click(cut, "button", "Xóa");
             Assert.Equal("Older", cut.FindAll(".modal-window input.form-control")[0].GetAttribute("value"));
             Assert.Equal(["Blue-Eyes White Dragon X 1", "Pot of Greed X 3"], Tiles(cut));
-            await cut.Find(".modal-window form").SubmitAsync();
+            await cut.InvokeAsync(() => cut.Find(".modal-window form").SubmitAsync());
 
             using var db = Store();
             Assert.Equal(newer.Id, (await db.Boxes.SingleAsync()).Id);

@@ -19,11 +19,11 @@ namespace BlazorApp1.Tests
 
             await Click(cut, "button", "Add New Card");
             await AddCard(cut, "Mirror Force", 4);
-            await cut.FindAll(".col-10 .col-1 button")[2].ClickAsync(new MouseEventArgs());
-            await cut.FindAll(".col-2 input.form-control")[0].ChangeAsync(new() { Value = "Duelist Pack 2" });
+            await cut.InvokeAsync(() => cut.FindAll(".col-10 .col-1 button")[2].ClickAsync(new MouseEventArgs()));
+            await cut.InvokeAsync(() => cut.FindAll(".col-2 input.form-control")[0].ChangeAsync(new() { Value = "Duelist Pack 2" }));
             await Pick(cut, "Yu-Gi-Oh! Rush Duel");
             await Pick(cut, "Booster Pack");
-            await cut.Find(".modal-window form").SubmitAsync();
+            await cut.InvokeAsync(() => cut.Find(".modal-window form").SubmitAsync());
 
             using (var db = Store())
             {
@@ -46,11 +46,11 @@ namespace BlazorApp1.Tests
             await Click(cut, "button", "Chỉnh sửa");
 
             await Click(cut, "button", "Add New Card");
-            await cut.FindAll("input[role=combobox]").Last().ChangeAsync(new() { Value = "Pot of Greed" });
-            await cut.FindAll("input[type=number]").Last().ChangeAsync(new() { Value = "2" });
-            await cut.FindAll(".modal-close").Last().ClickAsync(new MouseEventArgs());
+            await cut.InvokeAsync(() => cut.FindAll("input[role=combobox]").Last().ChangeAsync(new() { Value = "Pot of Greed" }));
+            await cut.InvokeAsync(() => cut.FindAll("input[type=number]").Last().ChangeAsync(new() { Value = "2" }));
+            await cut.InvokeAsync(() => cut.FindAll(".modal-close").Last().ClickAsync(new MouseEventArgs()));
             await Click(cut, "button", "Add New Card");
-            await cut.FindAll(".modal-window form").Last().SubmitAsync();
+            await cut.InvokeAsync(() => cut.FindAll(".modal-window form").Last().SubmitAsync());
 
             Assert.Single(Invoked("AddCardEmpty"));
             Assert.Equal(["Dark Magician X 1"], Tiles(cut));

@@ -51,7 +51,8 @@ namespace BlazorApp1.Tests
             return cut;
         }
 
-        /// <summary>Finds and clicks in one go, so that a render between the two can't intervene.</summary>
+        // Each element is found and its event triggered in one go through cut.InvokeAsync, so that a
+        // render between the two (the page loads its data twice at once) can't intervene.
         protected static Task Click(IRenderedComponent<ManageBox.ManageBox> cut, string selector, string text)
         {
             return cut.InvokeAsync(() => cut.FindAll(selector).Last(e => e.TextContent.Trim() == text).ClickAsync(new MouseEventArgs()));
@@ -60,18 +61,18 @@ namespace BlazorApp1.Tests
         /// <summary>Picks an item of the open dialog's Game or Box Type drop-down.</summary>
         protected static Task Pick(IRenderedComponent<ManageBox.ManageBox> cut, string label)
         {
-            return cut.FindAll($"li.rz-dropdown-item[aria-label=\"{label}\"]").Last().ClickAsync(new MouseEventArgs());
+            return cut.InvokeAsync(() => cut.FindAll($"li.rz-dropdown-item[aria-label=\"{label}\"]").Last().ClickAsync(new MouseEventArgs()));
         }
 
         /// <summary>Picks a card in the open card dialog as the auto-complete does, types its quantity and submits.</summary>
         protected static async Task AddCard(IRenderedComponent<ManageBox.ManageBox> cut, string name, int? quantity)
         {
-            await cut.FindAll("input[role=combobox]").Last().ChangeAsync(new ChangeEventArgs { Value = name });
+            await cut.InvokeAsync(() => cut.FindAll("input[role=combobox]").Last().ChangeAsync(new ChangeEventArgs { Value = name }));
             if (quantity != null)
             {
-                await cut.FindAll("input[type=number]").Last().ChangeAsync(new ChangeEventArgs { Value = quantity.ToString() });
+                await cut.InvokeAsync(() => cut.FindAll("input[type=number]").Last().ChangeAsync(new ChangeEventArgs { Value = quantity.ToString() }));
             }
-            await cut.FindAll(".modal-window form").Last().SubmitAsync();
+            await cut.InvokeAsync(() => cut.FindAll(".modal-window form").Last().SubmitAsync());
         }
 
         protected IEnumerable<JSRuntimeInvocation> Invoked(string identifier) => JSInterop.Invocations[identifier];
