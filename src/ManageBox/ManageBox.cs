@@ -350,7 +350,8 @@ namespace ManageBox
         {
             using var stream = new MemoryStream();
 
-            await e.File.OpenReadStream(maxFileSize).CopyToAsync(stream);
+            using var fileStream = e.File.OpenReadStream(maxFileSize);
+            await fileStream.CopyToAsync(stream);
             newItem.ImageData = stream.ToArray();
             newItem.ContentType = e.File.ContentType;
         }
@@ -358,7 +359,8 @@ namespace ManageBox
         async Task LoadFilesEdit(InputFileChangeEventArgs e)
         {
             using var stream = new MemoryStream();
-            await e.File.OpenReadStream(maxFileSize).CopyToAsync(stream);
+            using var fileStream = e.File.OpenReadStream(maxFileSize);
+            await fileStream.CopyToAsync(stream);
             currentItem.ImageData = stream.ToArray();
             currentItem.ContentType = e.File.ContentType;
         }
