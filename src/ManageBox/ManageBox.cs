@@ -46,7 +46,7 @@ namespace ManageBox
         #region Modal Parameters
 
         private double _overlayOpacity = 0.3;
-        private double _modalWitdth = 800;
+        private double _modalWidth = 800;
         private bool _modalCloseOnClick = true;
         private bool _modalCloseOnEsc = true;
         private bool _modalFocus = true;
@@ -248,15 +248,15 @@ namespace ManageBox
             currentGamePlay = GamePlayList.Find(c => c.Id == item.GameplayTypeId);
             var query = await _cardService.GetCardByBoxId(currentItem.Id);
             CurrentListCard = query.ToList();
-            var tempCardLlst = new List<Card>();
+            var tempCardList = new List<Card>();
             // Rebuilds the list in the box's stored CardList order so the positional Quantity
             // array lines up; a card id with no match from GetCardByBoxId adds null here.
             foreach (int cardId in currentItem.CardList)
             {
                 var card = CurrentListCard.Find(c => c.CardId == cardId);
-                tempCardLlst.Add(card);
+                tempCardList.Add(card);
             }
-            CurrentListCard = tempCardLlst;
+            CurrentListCard = tempCardList;
 
             int tempCount = 0;
             foreach (var item1 in CurrentListCard)
@@ -293,15 +293,15 @@ namespace ManageBox
             currentItem = item;
             var query = await _cardService.GetCardByBoxId(currentItem.Id);
             CurrentListCard = query.ToList();
-            var tempCardLlst = new List<Card>();
+            var tempCardList = new List<Card>();
             // Same positional rebuild as in OpenEditDialog: CardList order must match the Quantity
             // array read below.
             foreach (int cardId in currentItem.CardList)
             {
                 var card = CurrentListCard.Find(c => c.CardId == cardId);
-                tempCardLlst.Add(card);
+                tempCardList.Add(card);
             }
-            CurrentListCard = tempCardLlst;
+            CurrentListCard = tempCardList;
 
             int tempCount = 0;
             foreach (var item1 in CurrentListCard)
@@ -527,9 +527,9 @@ namespace ManageBox
                 // The modal width follows the screen width reported by the page script, rounded to
                 // whole pixels.
                 double width = await JSRuntime.InvokeAsync<double>("GetScreenWidth");
-                _modalWitdth = width;
-                _modalWitdth *= 1;
-                _modalWitdth = Math.Round(_modalWitdth, 0);
+                _modalWidth = width;
+                _modalWidth *= 1;
+                _modalWidth = Math.Round(_modalWidth, 0);
                 this.StateHasChanged();
 
                 await JSRuntime.InvokeVoidAsync("activateScrollNav");
