@@ -87,7 +87,7 @@ namespace ManageBox
         /// </summary>
         private int maxFileSize = 3456000;
         public bool IsLoading = false;
-        public bool IsLoading2 = true;
+        public bool IsLoadingData = true;
         public bool IsAdding = false;
 
         /// <summary>
@@ -98,13 +98,12 @@ namespace ManageBox
         {
             if (value != null)
             {
-                int num = 0;
-                if (int.TryParse(value.ToString(), out num))
+                if (int.TryParse(value.ToString(), out int gameplayTypeId))
                 {
                     // Find returns null for an id not in GamePlayList, e.g. after the drop-down is
                     // cleared to 0, so an empty GameplayType is kept instead and later Slug checks
                     // stay null-safe.
-                    currentGamePlay = GamePlayList.Find(c => c.Id == num);
+                    currentGamePlay = GamePlayList.Find(c => c.Id == gameplayTypeId);
                     if (currentGamePlay is null)
                     {
                         currentGamePlay = new GameplayType();
@@ -153,8 +152,8 @@ namespace ManageBox
         {
             // ToString is called before the check, so a null value from the auto-complete throws
             // here.
-            string s = value.ToString();
-            if (!string.IsNullOrEmpty(s) && !string.IsNullOrWhiteSpace(s))
+            string cardName = value.ToString();
+            if (!string.IsNullOrEmpty(cardName) && !string.IsNullOrWhiteSpace(cardName))
             {
                 try
                 {
@@ -162,11 +161,11 @@ namespace ManageBox
                     // with no game chosen, the standard lookup is used.
                     if (currentGamePlay?.Slug?.Contains("rush-duel") == true)
                     {
-                        currentCard = await _cardService.GetSingleRushCard(InterfaceService.Services.NameUltilities.FixName(s));
+                        currentCard = await _cardService.GetSingleRushCard(NameUltilities.FixName(cardName));
                     }
                     else
                     {
-                        currentCard = await _cardService.GetSingleCard(InterfaceService.Services.NameUltilities.FixName(s));
+                        currentCard = await _cardService.GetSingleCard(NameUltilities.FixName(cardName));
                     }
                 }
                 catch (Exception ex)
@@ -259,12 +258,12 @@ namespace ManageBox
             CurrentListCard = tempCardList;
 
             int tempCount = 0;
-            foreach (var item1 in CurrentListCard)
+            foreach (var card in CurrentListCard)
             {
                 // Quantity is indexed by position, so CardList and Quantity must have the same
                 // length and order; a shorter Quantity array throws, and a null entry from the
                 // lookup above throws here.
-                item1.Quantity = currentItem.Quantity[tempCount];
+                card.Quantity = currentItem.Quantity[tempCount];
                 tempCount++;
             }
             // Sorting happens only after quantities are assigned, because the positional pairing
@@ -304,9 +303,9 @@ namespace ManageBox
             CurrentListCard = tempCardList;
 
             int tempCount = 0;
-            foreach (var item1 in CurrentListCard)
+            foreach (var card in CurrentListCard)
             {
-                item1.Quantity = currentItem.Quantity[tempCount];
+                card.Quantity = currentItem.Quantity[tempCount];
                 tempCount++;
             }
             CurrentListCard = CurrentListCard.OrderBy(c => c.Quantity).ToList();
@@ -507,23 +506,23 @@ namespace ManageBox
         public async Task GetData()
         {
             await Task.Delay(1);
-            IsLoading2 = true;
+            IsLoadingData = true;
             this.StateHasChanged();
             itemList = await _boxService.GetAllBoxIncludeGameplayAndBoxType();
             itemList = itemList.OrderByDescending(c => c.Id).ToList();
             GamePlayList = await _gameplayService.GetAllGamePlay();
             BoxTypeList = await _boxService.GetAllBoxType();
-            IsLoading2 = false;
+            IsLoadingData = false;
         }
 
         protected override async Task OnAfterRenderAsync(bool firstRender)
         {
             if (firstRender)
             {
-                // Awaited, so IsLoading2 is cleared and the page re-rendered below only once the
+                // Awaited, so IsLoadingData is cleared and the page re-rendered below only once the
                 // data is in, whichever of the two GetData calls ends last.
                 await GetData();
-                IsLoading2 = false;
+                IsLoadingData = false;
                 // The modal width follows the screen width reported by the page script, rounded to
                 // whole pixels.
                 double width = await JSRuntime.InvokeAsync<double>("GetScreenWidth");
