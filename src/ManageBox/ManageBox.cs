@@ -168,9 +168,8 @@ namespace ManageBox
                         currentCard = await _cardService.GetSingleCard(NameUltilities.FixName(cardName));
                     }
                 }
-                catch (Exception ex)
+                catch (Exception)
                 {
-                    string msg = ex.Message;
                     // A failed lookup leaves currentCard null, which hides the preview and makes
                     // the add handlers do nothing.
                     currentCard = null;
@@ -387,8 +386,7 @@ namespace ManageBox
                         newItem.CardListString.Add($"{item.CardId}:{item.Quantity}");
                     }
                     // Entries are joined with ';', e.g. cards 12 x3 and 40 x1 give "12:3;40:1".
-                    string cardStringOnly = string.Join(';', newItem.CardListString);
-                    newItem.CardStringOnly = cardStringOnly;
+                    newItem.CardStringOnly = string.Join(';', newItem.CardListString);
                     newItem.CardListInt = newItem.CardList;
                     manageBox.Box = newItem;
                     manageBox.CardList = values.ToList();
@@ -410,7 +408,7 @@ namespace ManageBox
                     await JSRuntime.InvokeVoidAsync("BoxIsMissing");
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 await JSRuntime.InvokeVoidAsync("SomethingWentWrong");
             }
@@ -434,15 +432,13 @@ namespace ManageBox
                 {
                     currentItem.CardListString.Add($"{item.CardId}:{item.Quantity}");
                 }
-                string cardStringOnly = string.Join(';', currentItem.CardListString);
-                currentItem.CardStringOnly = cardStringOnly;
+                currentItem.CardStringOnly = string.Join(';', currentItem.CardListString);
                 currentItem.CardListInt = currentItem.CardList;
                 var manageBox = new ManageBoxModel();
                 manageBox.Box = currentItem;
                 // The string above is built from every card, while the list sent here skips nulls
                 // and id 0, so the two can differ in length.
-                var values = CurrentListCard.Where(c => c != null && c.CardId != 0).ToList();
-                manageBox.CardList = values;
+                manageBox.CardList = CurrentListCard.Where(c => c != null && c.CardId != 0).ToList();
                 await _boxService.EditBox(manageBox);
                 itemList = await _boxService.GetAllBoxIncludeGameplayAndBoxType();
                 itemList = itemList.OrderByDescending(c => c.Id).ToList();
@@ -453,7 +449,7 @@ namespace ManageBox
                 await JSRuntime.InvokeVoidAsync("AddingSuccess");
 
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 await JSRuntime.InvokeVoidAsync("SomethingWentWrong");
             }
@@ -526,9 +522,7 @@ namespace ManageBox
                 // The modal width follows the screen width reported by the page script, rounded to
                 // whole pixels.
                 double width = await JSRuntime.InvokeAsync<double>("GetScreenWidth");
-                _modalWidth = width;
-                _modalWidth *= 1;
-                _modalWidth = Math.Round(_modalWidth, 0);
+                _modalWidth = Math.Round(width, 0);
                 this.StateHasChanged();
 
                 await JSRuntime.InvokeVoidAsync("activateScrollNav");
